@@ -87,12 +87,11 @@ namespace UnityEngine
             Live<AI.NavMeshAgent>().ForEach(agent => agent.Walk(seconds));
         }
 
-        internal static Coroutine Start(Behaviour owner, IEnumerator routine)
+        internal static void Start(Behaviour owner, IEnumerator routine)
         {
             var coroutine = new Coroutine { owner = owner, routine = routine };
             coroutines.Add(coroutine);
             Step(coroutine);
-            return coroutine;
         }
 
         static void Step(Coroutine coroutine)
@@ -133,7 +132,7 @@ namespace UnityEngine
         }
     }
 
-    public sealed class Coroutine
+    sealed class Coroutine
     {
         internal Behaviour owner;
         internal IEnumerator routine;

@@ -77,7 +77,7 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         internal bool started;
-        public Coroutine StartCoroutine(IEnumerator routine) => Host.Start(this, routine);
+        public void StartCoroutine(IEnumerator routine) => Host.Start(this, routine);
     }
 
     /// <summary>
@@ -111,8 +111,8 @@ namespace UnityEngine
         }
 
         public static Vector3 up => new Vector3(0, 1, 0);
-        public float this[int axis] => axis == 0 ? x : axis == 1 ? y : z;
-        public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
+        internal float this[int axis] => axis == 0 ? x : axis == 1 ? y : z;
+        internal float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
         public Vector3 normalized => magnitude > 1e-5f ? this * (1 / magnitude) : new Vector3();
 
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
@@ -125,9 +125,9 @@ namespace UnityEngine
 
     public struct Color
     {
-        public float r, g, b;
+        readonly float r, g, b;
 
-        public Color(float r, float g, float b)
+        Color(float r, float g, float b)
         {
             this.r = r;
             this.g = g;
