@@ -26,6 +26,7 @@ public class NPCSimplePatrol : MonoBehaviour
     private bool _patrolForward;
     private bool moving;
     private bool chasing;
+    private bool chasedThisFrame;
     private float _waitTimer;
     private Animator anim;
     /// <summary>
@@ -304,8 +305,8 @@ public class NPCSimplePatrol : MonoBehaviour
             Chase();
         }
 
-        // switching patrol points
-        if (_travelling && _navMeshAgent.remainingDistance <= 1.0f)
+        // switching patrol points, unless the player was seen or heard this frame
+        if (_travelling && !chasedThisFrame && _navMeshAgent.remainingDistance <= 1.0f)
         {
             _travelling = false;
             moving = false;
@@ -328,8 +329,8 @@ public class NPCSimplePatrol : MonoBehaviour
             }
         }
 
-        // waiting to move to routine
-        if (_waiting)
+        // waiting to move to routine, paused while the player is seen or heard
+        if (_waiting && !chasedThisFrame)
         {
             // Counts seconds spent at the waypoint; when it reaches _totalWaitTime the next
             // waypoint is chosen.
@@ -342,6 +343,7 @@ public class NPCSimplePatrol : MonoBehaviour
                 Debug.Log("time is up, moving to new patrol point");
             }
         }
+        chasedThisFrame = false;
 
         // Inside chaseRadius the enemy chases whether or not the player was seen.
         if (dist <= chaseRadius)
@@ -408,6 +410,7 @@ public class NPCSimplePatrol : MonoBehaviour
     private void Chase()
     {
         chasing = true;
+        chasedThisFrame = true;
         float dist = Vector3.Distance(target.position, transform.position);
         _navMeshAgent = GetComponent<NavMeshAgent>();
         _navMeshAgent.speed = 4.5f;

@@ -64,6 +64,19 @@ public class EnemyTests : Scene
     }
 
     [Fact]
+    public void KeepsChasingWhatItSeesAsItsWaitEnds()
+    {
+        Host.Set(enemy, "_patrolWaiting", true);
+        Host.Set(enemy, "_totalWaitTime", 2f);
+        Patrol(9, -9);
+        Frames(12);
+        MoveTo(player, new Vector3(0, 0, 15));
+        Assert.True(Chasing);
+        Assert.Equal(4.5f, agent.speed);
+        Assert.True(Z > 9);
+    }
+
+    [Fact]
     public void StaysPutWithOneWaypoint()
     {
         Patrol(9);
