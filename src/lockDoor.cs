@@ -12,11 +12,12 @@ public class lockDoor : MonoBehaviour {
     }
 
     /// <summary>
-    /// The locked message and sound only appear while E is held inside the trigger.
+    /// The locked message and sound only appear while E is held inside the trigger, the sound as
+    /// the message is shown; once the key has destroyed the message, neither appears.
     /// </summary>
     void OnTriggerStay(Collider other)
     {
-        if (other.gameObject.tag == "Player" && Input.GetKey(KeyCode.E))
+        if (ui != null && !ui.activeSelf && other.gameObject.tag == "Player" && Input.GetKey(KeyCode.E))
         {
             ui.SetActive(true);
             lockSound.Play();
@@ -25,7 +26,10 @@ public class lockDoor : MonoBehaviour {
 
     void OnTriggerExit()
     {
-        ui.SetActive(false);
+        if (ui != null)
+        {
+            ui.SetActive(false);
+        }
     }
 
     void OnTriggerEnter(Collider other)

@@ -132,6 +132,7 @@ public class TriggerTests : Scene
         MoveTo(player, lockAt);
         Assert.False(key.ui.activeSelf);
         Assert.True(doorLock.ui == null);
+        MoveTo(player, Away);
     }
 
     [Fact]

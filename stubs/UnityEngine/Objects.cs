@@ -51,7 +51,9 @@ namespace UnityEngine
             Host.objects.Add(this);
         }
 
-        public void SetActive(bool value) => activeSelf = value;
+        /// <summary>As in Unity, a destroyed GameObject throws when a script still uses it.</summary>
+        public void SetActive(bool value) =>
+            activeSelf = destroyed ? throw new InvalidOperationException($"{name} was destroyed but is still used") : value;
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
         public T AddComponent<T>() where T : Component, new()
