@@ -14,24 +14,27 @@ public class wakeUp : MonoBehaviour {
 
     void OnTriggerEnter(Collider other)
     {
-        if (other.gameObject.tag == "Player")
+        if (other.gameObject.tag == "Player" && ui != null)
         {
             ui.SetActive(true);
         }
     }
 
     /// <summary>
-    /// Any collider leaving destroys the prompt, the disappear object and the interference source;
-    /// a later exit would touch destroyed objects.
+    /// The player leaving, the first time, destroys the prompt, the disappear object and the
+    /// interference source; later exits and other colliders change nothing.
     /// </summary>
-    void OnTriggerExit()
+    void OnTriggerExit(Collider other)
     {
-        Debug.Log("exit");
-        ui.SetActive(false);
-        Destroy(ui);
-        Destroy(disappear);
-        laugh.Play();
-        destroyLight.SetActive(false);
-        Destroy(interferance);
+        if (other.gameObject.tag == "Player" && ui != null)
+        {
+            Debug.Log("exit");
+            ui.SetActive(false);
+            Destroy(ui);
+            Destroy(disappear);
+            laugh.Play();
+            destroyLight.SetActive(false);
+            Destroy(interferance);
+        }
     }
 }

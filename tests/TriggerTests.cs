@@ -84,14 +84,22 @@ public class TriggerTests : Scene
         wakeUp wake = Trigger<wakeUp>();
         (wake.ui, wake.disappear, wake.destroyLight) = (Thing(), Thing(), Thing());
         (wake.laugh, wake.interferance) = (Sound(), Sound());
+        GameObject crate = Body("Untagged", Away);
         Frames(1);
         Assert.False(wake.ui.activeSelf);
+        MoveTo(crate, Origin);
+        MoveTo(crate, Away);
+        Assert.True(wake.ui != null && wake.disappear != null && wake.interferance != null);
+        Assert.Empty(wake.laugh.played);
         MoveTo(player, Origin);
         Assert.True(wake.ui.activeSelf);
         MoveTo(player, Away);
         Assert.True(wake.ui == null && wake.disappear == null && wake.interferance == null);
         Assert.True(wake.laugh.isPlaying);
         Assert.False(wake.destroyLight.activeSelf);
+        MoveTo(player, Origin);
+        MoveTo(player, Away);
+        Assert.Single(wake.laugh.played);
     }
 
     [Fact]
