@@ -59,9 +59,12 @@ public class pickupcrowbar : MonoBehaviour
         if (other.gameObject.tag == "Player")
         {
             ui.SetActive(false);
-            // Lifts the item 100 units up rather than destroying it, and repeats on every exit by
-            // the player.
-            key.transform.Translate(0, 100, 0);
+            // Once the item is picked up, lifts it 100 units up rather than destroying it, and
+            // repeats on every exit by the player.
+            if (delete == true)
+            {
+                key.transform.Translate(0, 100, 0);
+            }
         }
     }
 }

@@ -188,6 +188,9 @@ public class TriggerTests : Scene
         (crowbar.terror, crowbar.item_pickup_sound) = (Sound(), Sound());
         MoveTo(player, Origin);
         Assert.False(crowbar.SUPERSPOOK.activeSelf || crowbar.doorcolliderhere.GetComponent<BoxCollider>().enabled);
+        MoveTo(player, Away);
+        Assert.Equal(0, crowbar.key.transform.position.y);
+        MoveTo(player, Origin);
         Hold(KeyCode.E);
         Frames(2);
         Assert.True(zombieAnim.GetBool("agony"));
