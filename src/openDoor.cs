@@ -20,14 +20,15 @@ public class openDoor : MonoBehaviour {
             ui.SetActive(true);
         }
 
-        if (other.gameObject.tag == "Player" && Input.GetKey(KeyCode.E))
+        // The door sound plays as the door opens, not again while it stays open.
+        if (other.gameObject.tag == "Player" && Input.GetKey(KeyCode.E) && !anim.GetBool("open"))
         {
             anim.SetBool("open", true);
             door.Play();
         }
 
          // Enemies open the door without a key press so they can follow the player.
-         if (other.gameObject.tag == "Enemy")
+         if (other.gameObject.tag == "Enemy" && !anim.GetBool("open"))
          {
             anim.SetBool("open", true);
             door.Play();

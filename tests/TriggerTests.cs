@@ -158,7 +158,9 @@ public class TriggerTests : Scene
         MoveTo(player, Away);
         Assert.False(door.ui.activeSelf || anim.GetBool("open"));
         MoveTo(Body("Enemy", Away), Origin);
+        Frames(2);
         Assert.True(anim.GetBool("open"));
+        Assert.Equal(3, door.door.played.Count);
     }
 
     [Fact]
