@@ -5,8 +5,8 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>
-/// Jobs J13–J15: the enemy at the origin facing +z, with its own NavMeshAgent as agent, an
-/// Animator and one AudioSource; the player, with its Animator, is OtherPlayerObject and target.
+/// The enemy at the origin facing +z, with its own NavMeshAgent as agent, an Animator and one
+/// AudioSource; the player, with its Animator, is OtherPlayerObject and target.
 /// </summary>
 public class EnemyTests : Scene
 {

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs J1–J12: the menu, the lights and the trigger scripts, each joined as a scene joins it.</summary>
+/// <summary>The menu, the lights and the trigger scripts, each joined as a scene joins it.</summary>
 public class TriggerTests : Scene
 {
     static GameObject[] Things(int count) => Enumerable.Range(0, count).Select(i => Thing()).ToArray();
