@@ -6,14 +6,14 @@ using UnityEngine;
 /// </summary>
 public class LightFlicker : MonoBehaviour
 {
-    private Light testLight;
+    private Light flickerLight;
     public float minWaitTime;
     public float maxWaitTime;
 
     private void Start()
     {
         // Needs a Light component on the same object.
-        testLight = GetComponent<Light>();
+        flickerLight = GetComponent<Light>();
         StartCoroutine(Flashing());
     }
 
@@ -25,7 +25,7 @@ public class LightFlicker : MonoBehaviour
             // greater than maxWaitTime.
             yield return new WaitForSeconds(Random.Range(minWaitTime, maxWaitTime));
             // Flip the value of the enabled variable from True to False or vice versa.
-            testLight.enabled = !testLight.enabled;
+            flickerLight.enabled = !flickerLight.enabled;
         }
     }
 }

@@ -8,13 +8,13 @@ public class pickupKey : MonoBehaviour
 
     public AudioSource item_pickup_sound;
 
-    private bool delete;
+    private bool pickedUp;
     // Use this for initialization
     void Start()
     {
         doorcolliderhere.GetComponent<BoxCollider>().enabled = false;
         ui.SetActive(false);
-        delete = false;
+        pickedUp = false;
     }
 
     /// <summary>
@@ -22,7 +22,7 @@ public class pickupKey : MonoBehaviour
     /// </summary>
     void OnTriggerStay()
     {
-        if (delete == false)
+        if (pickedUp == false)
         {
             if (Input.GetKey(KeyCode.E))
             {
@@ -30,9 +30,9 @@ public class pickupKey : MonoBehaviour
                 doorcolliderhere.GetComponent<BoxCollider>().enabled = true;
                 item_pickup_sound.Play();
                 Debug.Log("HAVE KEY");
-                // Destroying the key object while delete stays true keeps the pickup single-use.
+                // Destroying the key object while pickedUp stays true keeps the pickup single-use.
                 Destroy(key);
-                delete = true;
+                pickedUp = true;
             }
         }
     }

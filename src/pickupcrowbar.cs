@@ -15,7 +15,7 @@ public class pickupcrowbar : MonoBehaviour
 
     public AudioSource item_pickup_sound;
 
-    private bool delete;
+    private bool pickedUp;
 
     // Use this for initialization
     void Start()
@@ -27,13 +27,13 @@ public class pickupcrowbar : MonoBehaviour
         // The door stays blocked until the crowbar is taken.
         doorcolliderhere.GetComponent<BoxCollider>().enabled = false;
         ui.SetActive(false);
-        delete = false;
+        pickedUp = false;
     }
 
     void OnTriggerStay(Collider other)
     {
-        // delete keeps the pickup from happening more than once.
-        if (delete == false)
+        // pickedUp keeps the pickup from happening more than once.
+        if (pickedUp == false)
         {
             if (other.gameObject.tag == "Player" && Input.GetKey(KeyCode.E))
             {
@@ -48,7 +48,7 @@ public class pickupcrowbar : MonoBehaviour
                 item_pickup_sound.Play();
                 roomlight.SetActive(false);
                 Debug.Log("HAVE KEY");
-                delete = true;
+                pickedUp = true;
             }
         }
 
@@ -61,7 +61,7 @@ public class pickupcrowbar : MonoBehaviour
             ui.SetActive(false);
             // Once the item is picked up, lifts it 100 units up rather than destroying it, and
             // repeats on every exit by the player.
-            if (delete == true)
+            if (pickedUp == true)
             {
                 key.transform.Translate(0, 100, 0);
             }
