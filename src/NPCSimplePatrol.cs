@@ -411,7 +411,6 @@ public class NPCSimplePatrol : MonoBehaviour
     {
         chasing = true;
         chasedThisFrame = true;
-        float dist = Vector3.Distance(target.position, transform.position);
         _navMeshAgent = GetComponent<NavMeshAgent>();
         _navMeshAgent.speed = 4.5f;
         anim.SetBool("isWalking", false);
